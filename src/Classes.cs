@@ -13,6 +13,79 @@ using Microsoft.Xna.Framework.Storage;
 
 namespace Learn_to_Eat
 {
+    #region Class: State
+
+    /// <summary>
+    /// The screens the game moves between; it starts on Load.
+    /// </summary>
+    enum state
+    {
+        Load,
+        Splash,
+        Title,
+        MIROVIA,
+        Awards,
+        Highscores,
+        Play
+    }
+
+    #endregion Class: State
+
+    #region Class: MyMath
+
+    /// <summary>
+    /// Chance and direction, from one shared Random.
+    /// </summary>
+    static class MyMath
+    {
+        static Random Random = new Random();
+
+        /// <summary>
+        /// A random opaque colour.
+        /// </summary>
+        public static Color Color_All()
+        {
+            return new Color(Random.Next(256), Random.Next(256), Random.Next(256));
+        }
+
+        /// <summary>
+        /// A whole number from min to max, both included.
+        /// </summary>
+        public static int GetRandomInteger(int min, int max)
+        {
+            return Random.Next(min, max + 1);
+        }
+
+        /// <summary>
+        /// A random value between a and b.
+        /// </summary>
+        public static float Lerp(float a, float b)
+        {
+            return MathHelper.Lerp(a, b, (float)Random.NextDouble());
+        }
+
+        /// <summary>
+        /// The unit vector of an angle in radians.
+        /// </summary>
+        public static Vector2 GetVector(float radians)
+        {
+            return new Vector2((float)Math.Cos(radians), (float)Math.Sin(radians));
+        }
+
+        /// <summary>
+        /// The unit vector from one point towards another; zero when they are the same point.
+        /// </summary>
+        public static Vector2 PointTo(Vector2 from, Vector2 to)
+        {
+            Vector2 direction = to - from;
+            if (direction != Vector2.Zero)
+                direction.Normalize();
+            return direction;
+        }
+    }
+
+    #endregion Class: MyMath
+
     #region Class: Error
 
     /// <summary>

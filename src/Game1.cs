@@ -1399,9 +1399,7 @@ namespace Learn_to_Eat
 					}
 
 					Kid.Pupil_Left = new Vector2(-63, -406) + MyMath.PointTo(new Vector2(Kid.XPosition, 648) + new Vector2(-63, -406), new Vector2(Kid.Hand.X + 92 + 50, Kid.Hand.Y + 5)) * Kid.Look_Amount;
-					// Both pupils take their direction from the left eye's position, and each then
-					// gets its own offset.
-					Kid.Pupil_Right = new Vector2(63, -406) + MyMath.PointTo(new Vector2(Kid.XPosition, 648) + new Vector2(-63, -406), new Vector2(Kid.Hand.X + 92 + 50, Kid.Hand.Y + 5)) * Kid.Look_Amount;
+					Kid.Pupil_Right = new Vector2(63, -406) + MyMath.PointTo(new Vector2(Kid.XPosition, 648) + new Vector2(63, -406), new Vector2(Kid.Hand.X + 92 + 50, Kid.Hand.Y + 5)) * Kid.Look_Amount;
 
 					if (Kid.Look_At_Food)
 					{
@@ -1686,6 +1684,17 @@ namespace Learn_to_Eat
 		#endregion
 
 		#region Highscores
+		void Highscores_Init()
+		{
+			for (int i = 0; i < Highscore.Score.Length; i++)
+			{
+				Highscore.Display[i] = Highscore.Score[i].Score.ToString();
+				// Names are drawn right-aligned at x 540 and may reach back to the left margin at x
+				// 128; a name too wide for those 412 pixels at the scores' 0.75 is drawn smaller.
+				Highscore.Scale[i] = Math.Min(0.75f, 412f / Font2.MeasureString(Highscore.Score[i].Name).X);
+			}
+		}
+
 		void Highscores_Nav()
 		{
 			Control = Microsoft.Xna.Framework.Input.GamePad.GetState((PlayerIndex)Primary_Pad);
