@@ -4,7 +4,6 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
-using Learn_to_Eat;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -90,6 +89,8 @@ namespace Learn_to_Eat.Tests
 				Console.SetOut(console);
 			}
 			task.GetAwaiter().GetResult();
+			if (Directory.Exists(data))
+				Directory.Delete(data, true);
 		}
 
 		public override void Update(GameTime gameTime)
