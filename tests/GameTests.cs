@@ -95,7 +95,7 @@ namespace Learn_to_Eat.Tests
 				// Each pupil looks from its own eye towards the spoon's tip.
 				r.Until(() => r.Get<float>("Kid.Look_Amount") == 18);
 				r.Next();
-				Vector2 tip = r.Get<Vector2>("Kid.Hand") + new Vector2(142, 5);
+				Vector2 tip = r.Tip;
 				foreach (int side in new int[] { -63, 63 })
 				{
 					Vector2 eye = new Vector2(side, -406);
@@ -116,7 +116,7 @@ namespace Learn_to_Eat.Tests
 				// The food takes a new colour at the bowl once 900 frames have passed.
 				r.Until(() => r.Get<float>("Kid.Colour_Change") >= 900);
 				Color colour = r.Get<Color>("Kid.Colour");
-				r.Steer(Run.Mouth, () => !r.Get<bool>("Kid.Has_Food"), () => r.Get<bool>("Kid.Mouth_Open") ? Buttons.A : 0);
+				r.Feed();
 				r.Steer(Run.Bowl, () => r.Get<bool>("Kid.Has_Food"));
 				Assert.True(r.Get<float>("Kid.Colour_Change") < 900);
 				Assert.NotEqual(colour, r.Get<Color>("Kid.Colour"));

@@ -189,7 +189,7 @@ namespace Learn_to_Eat.Tests
 		{
 			Until(() =>
 			{
-				Vector2 tip = Get<Vector2>("Kid.Hand") + new Vector2(142, 5);
+				Vector2 tip = Tip;
 				Buttons held = 0;
 				if (tip.X < target.X - 8) held |= Buttons.DPadRight;
 				if (tip.X > target.X + 8) held |= Buttons.DPadLeft;
@@ -201,6 +201,11 @@ namespace Learn_to_Eat.Tests
 			Pad.Held = 0;
 		}
 
+		/// <summary>
+		/// The spoon's tip, where the food sits.
+		/// </summary>
+		public Vector2 Tip { get { return Get<Vector2>("Kid.Hand") + new Vector2(142, 5); } }
+
 		public static readonly Vector2 Bowl = new Vector2(575, 570), Mouth = new Vector2(575, 350), Left_Eye = new Vector2(512, 252);
 
 		/// <summary>
@@ -209,7 +214,7 @@ namespace Learn_to_Eat.Tests
 		public void Feed()
 		{
 			Steer(Bowl, () => Get<bool>("Kid.Has_Food"));
-			Steer(Mouth, () => !Get<bool>("Kid.Has_Food"), () => Get<bool>("Kid.Mouth_Open") ? Buttons.A : 0);
+			Steer(Mouth, () => !Get<bool>("Kid.Has_Food"), () => Get<bool>("Kid.Mouth_Open") && Vector2.Distance(Tip, Mouth) < 16 ? Buttons.A : 0);
 		}
 	}
 }
