@@ -12,16 +12,24 @@ namespace Learn_to_Eat.Tests
 	/// </summary>
 	public class ErrorTests
 	{
+		/// <summary>
+		/// Start on PRESS START brings the box that the console shows, and PRESS START again.
+		/// </summary>
+		static void Sent_Back(Run r, string box)
+		{
+			r.Rest("Title");
+			r.Press(Buttons.Start);
+			r.Until(() => r.Output.ToString().Contains(box));
+			r.Rest("Title");
+			Assert.True(r.Get<bool>("Press_Start"));
+		}
+
 		[Fact]
 		public void Spoiled_Save_Or_Removed_Device_Return_To_Press_Start()
 		{
 			Run.Play(r =>
 			{
-				r.Rest("Title");
-				r.Press(Buttons.Start);
-				r.Until(() => r.Output.ToString().Contains("[Load Cancelled]"));
-				r.Rest("Title");
-				Assert.True(r.Get<bool>("Press_Start"));
+				Sent_Back(r, "[Load Cancelled]");
 
 				File.Delete(Path.Combine(r.Saves, "Learn_to_Eat_Save.sav"));
 				r.To_Menu();
@@ -39,17 +47,10 @@ namespace Learn_to_Eat.Tests
 				Gamer.SignedInGamers[PlayerIndex.One] = new SignedInGamer { Gamertag = "Guest", IsGuest = true };
 				Run.Play(r =>
 				{
-					r.Rest("Title");
-					r.Press(Buttons.Start);
-					r.Until(() => r.Output.ToString().Contains("This game cannot be played using a GUEST profile."));
-					r.Rest("Title");
-					Assert.True(r.Get<bool>("Press_Start"));
+					Sent_Back(r, "This game cannot be played using a GUEST profile.");
 
 					Gamer.SignedInGamers[PlayerIndex.One] = null;
-					r.Press(Buttons.Start);
-					r.Until(() => r.Output.ToString().Contains("[Sign In]"));
-					r.Rest("Title");
-					Assert.True(r.Get<bool>("Press_Start"));
+					Sent_Back(r, "[Sign In]");
 					Assert.Equal("Tester", Gamer.SignedInGamers[PlayerIndex.One].Gamertag);
 				}, "1\nTester\n");
 			}
@@ -65,8 +66,7 @@ namespace Learn_to_Eat.Tests
 			Run.Play(r =>
 			{
 				r.To_Menu();
-				r.Press(Buttons.A);
-				r.Rest("Play");
+				r.Choose(0, "Play");
 				r.Pad.Connected = false;
 				r.Until(() => r.Output.ToString().Contains("GAMEPAD 1 DISCONNECTED"));
 				r.Pad.Connected = true;

@@ -25,8 +25,7 @@ namespace Learn_to_Eat.Tests
 		static void To_Play(Run r)
 		{
 			r.To_Menu();
-			r.Press(Buttons.A);
-			r.Rest("Play");
+			r.Choose(0, "Play");
 		}
 
 		[Fact]
@@ -164,8 +163,7 @@ namespace Learn_to_Eat.Tests
 
 					r.Press(Buttons.B);
 					r.Rest("Title");
-					r.Press(Buttons.A);
-					r.Rest("Play");
+					r.Choose(0, "Play");
 					r.Until(() => r.Get<int>("Lose_Wait") == 60, 4000);
 					r.Press(Buttons.A);
 					r.Rest("Title");
@@ -236,9 +234,7 @@ namespace Learn_to_Eat.Tests
 				r.To_Menu();
 				foreach (Buttons back in new Buttons[] { Buttons.B, Buttons.Back })
 				{
-					r.Press(Buttons.DPadDown);
-					r.Press(Buttons.A);
-					r.Rest("Highscores");
+					r.Choose(1, "Highscores");
 					Assert.Equal("300", r.Get<string[]>("Highscore.Display")[0]);
 					Assert.Equal("120", r.Get<string[]>("Highscore.Display")[9]);
 					r.Press(back);
@@ -253,10 +249,7 @@ namespace Learn_to_Eat.Tests
 			Run.Play(r =>
 			{
 				r.To_Menu();
-				for (int i = 0; i < 3; i++)
-					r.Press(Buttons.DPadDown);
-				r.Press(Buttons.A);
-				r.Rest("MIROVIA");
+				r.Choose(3, "MIROVIA");
 				Assert.Equal(29, r.Get<int>("MIROVIA.Image"));
 				r.Pad.Held = Buttons.DPadRight;
 				r.Until(() => r.Get<int>("MIROVIA.Image") == 57);
@@ -285,10 +278,7 @@ namespace Learn_to_Eat.Tests
 			Run.Play(r =>
 			{
 				r.To_Menu();
-				for (int i = 0; i < 4; i++)
-					r.Press(Buttons.DPadDown);
-				r.Press(Buttons.A);
-				r.Rest("Awards");
+				r.Choose(4, "Awards");
 				float bottom = -28 * r.Get<string[]>("Comments").Length + 576;
 				r.Pad.Held = Buttons.DPadDown;
 				r.Until(() => r.Get<float>("Award_Y") == bottom);

@@ -182,6 +182,17 @@ namespace Learn_to_Eat.Tests
 		}
 
 		/// <summary>
+		/// From the menu, moves down to the item and opens it, and waits on the screen it opens.
+		/// </summary>
+		public void Choose(int item, string screen)
+		{
+			for (int i = 0; i < item; i++)
+				Press(Buttons.DPadDown);
+			Press(Buttons.A);
+			Rest(screen);
+		}
+
+		/// <summary>
 		/// Holds the D-pad, which also moves the stick, towards where the spoon's tip should go, with the
 		/// buttons given, until the game says it is done, or else until the tip is there.
 		/// </summary>
