@@ -552,6 +552,13 @@ namespace Learn_to_Eat
 			Time_Up = 0;
 			Lose_Wait = 0;
 
+			// Last round's blank textures are freed, but not the render targets they may now point at.
+			if (image_renderTarget != null && image_renderTarget != renderTarget)
+				image_renderTarget.Dispose();
+			if (image_renderTarget2 != null && image_renderTarget2 != renderTarget2)
+				image_renderTarget2.Dispose();
+			if (image_renderTarget3 != null && image_renderTarget3 != renderTarget3)
+				image_renderTarget3.Dispose();
 			image_renderTarget = new Texture2D(GraphicsDevice, 1280, 720);
 			image_renderTarget2 = new Texture2D(GraphicsDevice, 1280, 720);
 			image_renderTarget3 = new Texture2D(GraphicsDevice, 1280, 720);
@@ -1615,7 +1622,7 @@ namespace Learn_to_Eat
 					spriteBatch.Draw(videoTexture, new Vector2(640, 360), null, Color.White, 0, new Vector2(videoTexture.Width / 2, videoTexture.Height / 2), 1, SpriteEffects.None, 0);
 
 				// PAUSE BAR UNDER VIDEO
-				int bar_y = 360 + videoTexture.Height / 2;
+				int bar_y = 360 + video.Height / 2;
 				spriteBatch.Draw(image_mirovia_bar, new Vector2(640 - image_mirovia_bar.Width / 2, bar_y - image_mirovia_bar.Height / 2), Color.White);
 
 				if (Pause_Counter < 15)
@@ -2039,7 +2046,7 @@ namespace Learn_to_Eat
 				// the last frame of the save countdown.
 				result.AsyncWaitHandle.WaitOne();
 
-				StorageContainer container = Storage_Device.EndOpenContainer(result);
+				using StorageContainer container = Storage_Device.EndOpenContainer(result);
 				result.AsyncWaitHandle.Close();
 
 				string filename = File_Name + ".sav";
@@ -2048,7 +2055,7 @@ namespace Learn_to_Eat
 				if (container.FileExists(filename))
 					container.DeleteFile(filename);
 
-				Stream stream = container.CreateFile(filename);
+				using Stream stream = container.CreateFile(filename);
 
 				XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
 				// The live highscores are copied into the serialized object just before it is
@@ -2059,11 +2066,18 @@ namespace Learn_to_Eat
 
 				container.Dispose();
 			}
-			catch { }
+			catch
+			{
+				List<string> Buttons = new List<string>();
+				Buttons.Add("Ok");
+				Error_Call((PlayerIndex)Primary_Pad, "Save Failed", "Your SAVE file could not be written to the Storage Device.  " +
+				"Check that the Storage Device is connected and has free space.", Buttons, MessageBoxIcon.Warning);
+			}
 		}
 
 		void LoadData()
 		{
+			Stream stream = null;
 			try
 			{
 				// CALL THE DEVICE SELECTOR
@@ -2088,7 +2102,6 @@ namespace Learn_to_Eat
 					string filename = File_Name + ".sav";
 
 					// IF FILE DOES NOT EXIST, LOAD ALTERNATIVE DATA
-					Stream stream;
 					if (!Storage_Container.FileExists(filename))
 					{
 						// With no save yet, an empty file is made and the default table is queued
@@ -2120,6 +2133,11 @@ namespace Learn_to_Eat
 			}
 			catch
 			{
+				if (stream != null)
+					stream.Close();
+				if (Storage_Container != null)
+					Storage_Container.Dispose();
+
 				List<string> Buttons = new List<string>();
 				Buttons.Add("Ok");
 				Error_Call((PlayerIndex)Primary_Pad, "Load Cancelled", "A Storage Device is required to play this game.  " +
