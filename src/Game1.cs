@@ -2039,6 +2039,8 @@ namespace Learn_to_Eat
 		#region Save and Load
 		void SaveData()
 		{
+			StorageContainer container = null;
+			Stream stream = null;
 			try
 			{
 				IAsyncResult result = Storage_Device.BeginOpenContainer(File_Name, null, null);
@@ -2046,7 +2048,7 @@ namespace Learn_to_Eat
 				// the last frame of the save countdown.
 				result.AsyncWaitHandle.WaitOne();
 
-				using StorageContainer container = Storage_Device.EndOpenContainer(result);
+				container = Storage_Device.EndOpenContainer(result);
 				result.AsyncWaitHandle.Close();
 
 				string filename = File_Name + ".sav";
@@ -2055,7 +2057,7 @@ namespace Learn_to_Eat
 				if (container.FileExists(filename))
 					container.DeleteFile(filename);
 
-				using Stream stream = container.CreateFile(filename);
+				stream = container.CreateFile(filename);
 
 				XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
 				// The live highscores are copied into the serialized object just before it is
@@ -2068,6 +2070,11 @@ namespace Learn_to_Eat
 			}
 			catch
 			{
+				if (stream != null)
+					stream.Close();
+				if (container != null)
+					container.Dispose();
+
 				List<string> Buttons = new List<string>();
 				Buttons.Add("Ok");
 				Error_Call((PlayerIndex)Primary_Pad, "Save Failed", "Your SAVE file could not be written to the Storage Device.  " +
