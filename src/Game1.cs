@@ -412,7 +412,7 @@ namespace Learn_to_Eat
 			// FADE
 			FadeScreen();
 			if (Fade > 0)
-				spriteBatch.Draw(image_box, new Rectangle(0, 0, 1280, 720), new Color(0, 0, 0) * MathHelper.Lerp(0f, 1f, (float)Fade / (float)Fade_Speed));
+				spriteBatch.Draw(image_box, new Rectangle(0, 0, 1280, 720), Color.Black * MathHelper.Lerp(0f, 1f, (float)Fade / (float)Fade_Speed));
 
 			spriteBatch.End();
 
@@ -1015,13 +1015,13 @@ namespace Learn_to_Eat
 		{
 			int cover_y = 300;
 
-			spriteBatch.Draw(image_mirovia_back, Vector2.Zero, new Color(255, 255, 255, 255));
+			spriteBatch.Draw(image_mirovia_back, Vector2.Zero, Color.White);
 
 			spriteBatch.Draw(image_mirovia_coin, new Vector2(640, 467), null, Color.White, MathHelper.ToRadians(Coin), new Vector2(image_mirovia_coin.Width / 2, image_mirovia_coin.Height / 2), 1, SpriteEffects.None, 0);
 			spriteBatch.Draw(image_mirovia_logo, new Vector2(640, 467), null, Color.White, 0, new Vector2(image_mirovia_logo.Width / 2, image_mirovia_logo.Height / 2), 1, SpriteEffects.None, 0);
 
 			// TITLE BAR
-			spriteBatch.Draw(image_mirovia_bar, new Vector2((int)640 - image_mirovia_bar.Width / 2, 72), Color.White);
+			spriteBatch.Draw(image_mirovia_bar, new Vector2(640 - image_mirovia_bar.Width / 2, 72), Color.White);
 			spriteBatch.DrawString(Font, Titles[MIROVIA.Image], new Vector2(640, 72 + image_mirovia_bar.Height / 2), Color.White, 0,
 				new Vector2(Font.MeasureString(Titles[MIROVIA.Image]).X / 2f, Font.MeasureString("0").Y / 2f), 1, SpriteEffects.None, 0);
 
@@ -1339,8 +1339,8 @@ namespace Learn_to_Eat
 						// The pull gets harder as the round goes on: at Time 0 the timer max is 60
 						// and the minimum force is 1; at 1800 they are 40 and 4.5; at 3600 they
 						// are 20 and 8.
-						Kid.Pull_Timer_Max = MathHelper.Lerp(60, 20, (float)Kid.Time / 3600);
-						Kid.Pull_Force_Min = MathHelper.Lerp(1, 8, (float)Kid.Time / 3600);
+						Kid.Pull_Timer_Max = MathHelper.Lerp(60, 20, Kid.Time / 3600);
+						Kid.Pull_Force_Min = MathHelper.Lerp(1, 8, Kid.Time / 3600);
 
 						// Pulling switches on and off, and each phase lasts a random 0 to
 						// Pull_Timer_Max frames.
@@ -1420,7 +1420,7 @@ namespace Learn_to_Eat
 					}
 
 					// The look amount eases over 10 frames, from 0 to 18 pixels of pupil offset.
-					Kid.Look_Amount = MathHelper.Lerp(0, 18, (float)Kid.Look_Counter / 10);
+					Kid.Look_Amount = MathHelper.Lerp(0, 18, Kid.Look_Counter / 10);
 
 					// BLINK COUNTERS
 					Kid.Colour_Change++;
@@ -1576,14 +1576,14 @@ namespace Learn_to_Eat
 				spriteBatch.Draw(image_box, new Rectangle(128, 72, 50, 400), Color.Black);
 				// The green bar shrinks from the top as Time rises: at 1800 it starts at y 272
 				// with a height of 200.
-				spriteBatch.Draw(image_box, new Rectangle(128, (int)MathHelper.Lerp(72, 72 + 400, (float)Kid.Time / 3600), 50, (int)MathHelper.Lerp(400, 0, (float)Kid.Time / 3600)), Color.Green);
+				spriteBatch.Draw(image_box, new Rectangle(128, (int)MathHelper.Lerp(72, 72 + 400, Kid.Time / 3600), 50, (int)MathHelper.Lerp(400, 0, Kid.Time / 3600)), Color.Green);
 
 				spriteBatch.Draw(image_frame, new Vector2(128 + 25, 72 + 400 / 2), null, Color.LightGreen, 0, new Vector2(image_frame.Width / 2, image_frame.Height / 2), 1, SpriteEffects.None, 0);
 
 				// TIME
 				spriteBatch.DrawString(Font2, "time", new Vector2(188, 72), Color.White, 0, Vector2.Zero, 1, SpriteEffects.None, 0);
 				// Dims the play field together with the 60 frame loss wait, up to 50% black.
-				spriteBatch.Draw(image_box, new Rectangle(0, 0, 1280, 720), Color.Black * MathHelper.Lerp(0f, 0.5f, (float)Lose_Wait / 60f));
+				spriteBatch.Draw(image_box, new Rectangle(0, 0, 1280, 720), Color.Black * MathHelper.Lerp(0f, 0.5f, Lose_Wait / 60f));
 
 				// SCORE
 				spriteBatch.DrawString(Font2, "score " + Score, new Vector2(800, 72), Color.White, 0, Vector2.Zero, 1, SpriteEffects.None, 0);
@@ -1600,7 +1600,7 @@ namespace Learn_to_Eat
 				if (Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode && Kid.Time > 1800)
 				{
 					spriteBatch.Draw(image_box, new Rectangle(0, 0, 1280, 720), Color.Black * 0.75f);
-					spriteBatch.Draw(image_mirovia_bar, new Vector2((int)640 - image_mirovia_bar.Width / 2, (int)360 - image_mirovia_bar.Height / 2), Color.White);
+					spriteBatch.Draw(image_mirovia_bar, new Vector2(640 - image_mirovia_bar.Width / 2, 360 - image_mirovia_bar.Height / 2), Color.White);
 
 					if (Pause_Counter < 15)
 						spriteBatch.DrawString(Font, "BUY GAME", new Vector2(640 - Font.MeasureString("PAUSE").X / 2, 360 - Font.MeasureString("0").Y / 2 + 2), Color.Yellow, 0, Vector2.Zero, 1, SpriteEffects.None, 0);
@@ -1775,7 +1775,7 @@ namespace Learn_to_Eat
 						// With no profile on the pad, the default name is "Player " followed by
 						// the zero-based pad index.
 						if (Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[(PlayerIndex)Primary_Pad] == null)
-							Highscore.Keyboard_Result = Microsoft.Xna.Framework.GamerServices.Guide.BeginShowKeyboardInput((PlayerIndex)Primary_Pad, "NEW HIGHSCORE!", "Enter Name", "Player " + ((int)Primary_Pad).ToString(), null, null);
+							Highscore.Keyboard_Result = Microsoft.Xna.Framework.GamerServices.Guide.BeginShowKeyboardInput((PlayerIndex)Primary_Pad, "NEW HIGHSCORE!", "Enter Name", "Player " + Primary_Pad.ToString(), null, null);
 						else
 							Highscore.Keyboard_Result = Microsoft.Xna.Framework.GamerServices.Guide.BeginShowKeyboardInput((PlayerIndex)Primary_Pad, "NEW HIGHSCORE!", "Enter Name", Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[(PlayerIndex)Primary_Pad].Gamertag, null, null);
 					}
@@ -1794,7 +1794,7 @@ namespace Learn_to_Eat
 						if (Name == null)
 						{
 							if (Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[(PlayerIndex)Primary_Pad] == null)
-								Name = "Player " + ((int)Primary_Pad).ToString();
+								Name = "Player " + Primary_Pad.ToString();
 							else
 								Name = Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[(PlayerIndex)Primary_Pad].Gamertag;
 						}
