@@ -8,9 +8,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Storage;
 
-#pragma warning disable CS0108
-#pragma warning disable CS1591
-
 namespace Learn_to_Eat
 {
     #region Class: State

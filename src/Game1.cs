@@ -1117,8 +1117,6 @@ namespace Learn_to_Eat
 			// ZOOM
 			if (MIROVIA.Zoom_Timer > 0)
 			{
-				// Zoom_Timer / Zoom_Timer_Max divides before any float conversion; its effect
-				// depends on the types in CameraZoom.
 				spriteBatch.Draw(image_covers[MIROVIA.Image], Vector2.Lerp(new Vector2(640, cover_y), new Vector2(640, 360), MIROVIA.Zoom_Timer / MIROVIA.Zoom_Timer_Max),
 					null, Color.White, 0, new Vector2(image_covers[MIROVIA.Image].Width / 2, image_covers[MIROVIA.Image].Height / 2),
 					MathHelper.Lerp(0.3f, 1, MIROVIA.Zoom_Timer / MIROVIA.Zoom_Timer_Max), SpriteEffects.None, 0);
@@ -1137,7 +1135,7 @@ namespace Learn_to_Eat
 			{
 				Award_Y += Control.ThumbSticks.Left.Y * 10;
 				// The lower bound scrolls far enough for the last line to reach the bottom of the
-				// window; with 100 lines, -28 * 100 + 576 = -2224.
+				// window; with 134 lines, -28 * 134 + 576 = -3176.
 				Award_Y = MathHelper.Clamp(Award_Y, -28 * Comments.Length + 576, 0);
 			}
 
